@@ -16,7 +16,7 @@ public class Detectable : MonoBehaviour {
     public float bounceForce = 2, bounceTime = 0.02f;
 
     public string title = "Title", description = "Description";
-    public enum detectableType { Animal, Enemy, People, AlterEgo, Wonder, Trigger, AlterEgoClone }
+    public enum detectableType { Animal, Enemy, People, AlterEgo, Wonder, Trigger, AlterEgoClone, Collectible }
 
     void Start() {
 

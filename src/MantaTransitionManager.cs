@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MantaTransitionManager : MonoBehaviour
+{
+    public Animator playerCamAnim;
+}

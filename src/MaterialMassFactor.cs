@@ -1,0 +1,6 @@
+public enum MaterialMassFactor
+{
+    Light,
+    Medium,
+    Dense
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Patrol : MonoBehaviour
+{
+    public string dialogLine;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PilierActivatedFX : MonoBehaviour
+{
+    public ParticleSystem particles;
+
+    public void PilierActivated()
+    {
+        particles.Play();
+    }
+}

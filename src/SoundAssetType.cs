@@ -1,0 +1,6 @@
+public enum SoundAssetType
+{
+    Footstep,
+    Hit,
+    Voice
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TriggerAnims : MonoBehaviour
+{
+    public Animator anim;
+
+    public void TriggerActivated()
+    {
+        anim.SetTrigger("activated");
+    }
+}
