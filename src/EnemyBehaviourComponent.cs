@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Base AI of the regular enemies, built like AlterEgoBehaviour without its abilities, anger and
-/// fight reset. Subclasses add their distance rules in AnalysePositions.
+/// fight reset. Subclasses add their distance rules in AnalysePositions and say where waiting
+/// takes them in WaitAction.
 /// </summary>
 [RequireComponent(typeof(Rigidbody2D))]
 public class EnemyBehaviourComponent : Attackable
@@ -33,8 +34,6 @@ public class EnemyBehaviourComponent : Attackable
 
     #region Private Fields
     Vector2 dirToTarget;
-    //Side of the circling in WaitAction.
-    bool eliptRight;
 
     protected EnemyBehaviourObject lastBehaviour;
     protected float distToPlayer;
@@ -75,6 +74,8 @@ public class EnemyBehaviourComponent : Attackable
     {
         // Set here too so a hit landing before the first engagement can read the thresholds.
         lastBehaviour = behaviour;
+        // The first decision starts from wait's base utility too, not from an all-zero field.
+        ResetUtilities();
     }
 
     void Update()
@@ -227,12 +228,11 @@ public class EnemyBehaviourComponent : Attackable
     }
 
     /// <summary>
-    /// Circles around the target, on the side flipped by ChangeEliptDirection.
+    /// Where waiting takes the enemy. The base does nothing.
     /// </summary>
     public virtual void WaitAction()
     {
-        moveDir = eliptRight ? directionFinder.GetLeftDirection().normalized * lastBehaviour.walkSpeed * Time.fixedDeltaTime :
-            directionFinder.GetRightDirection().normalized * lastBehaviour.walkSpeed * Time.fixedDeltaTime;
+
     }
 
     public void AttackActionBegin(int shouldAddWait)
@@ -377,10 +377,6 @@ public class EnemyBehaviourComponent : Attackable
             currentPlayer = coll.GetComponent<PlayerComponent>();
             coll.GetComponent<EnemiesEngagedContainer>().AddEnemy(this);
             Target = currentPlayer.playerActionsObject.pivotTransform;
-
-            // Starts an endless coroutine that flips the circling side every 1–4 seconds. Any
-            // StopAllCoroutines call ends it.
-            StartCoroutine(ChangeEliptDirection());
         }
     }
 
@@ -390,13 +386,6 @@ public class EnemyBehaviourComponent : Attackable
         currentPlayer = null;
         Target = null;
         moveDir = Vector2.zero;
-    }
-
-    IEnumerator ChangeEliptDirection()
-    {
-        yield return new WaitForSeconds(Random.Range(1, 5));
-        eliptRight = !eliptRight;
-        StartCoroutine(ChangeEliptDirection());
     }
     #endregion
 
