@@ -54,7 +54,6 @@ public class FrescoComponent : MonoBehaviour
         // puts the text at 650.
         unlockText.transform.localPosition = new Vector3(FrescoDataStorageComponent.lastFrescoPartObtainedTransformX - 350, unlockText.transform.localPosition.y, unlockText.transform.localPosition.z);
 
-        parallaxSpeed = Mathf.Clamp(parallaxSpeed, 0f, 100f);
         if (Input.GetKeyDown(KeyCode.KeypadPlus))
         {
             ChangeSpeed(true);
@@ -63,6 +62,8 @@ public class FrescoComponent : MonoBehaviour
         {
             ChangeSpeed(false);
         }
+        // Clamped after the keypad change, so the speed used this frame stays within 0..100.
+        parallaxSpeed = Mathf.Clamp(parallaxSpeed, 0f, 100f);
         // Physics steps scale with timeScale, so at timeScale 0 the fixed step is also 0.
         Time.fixedDeltaTime = 0.02f * Time.timeScale;
 

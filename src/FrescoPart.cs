@@ -31,9 +31,8 @@ public class FrescoPart : MonoBehaviour
             anim.SetBool("isActivated", FrescoDataStorageComponent.frescoPartPossessedByPlayer[frescoPartIndex]);
         }
 
-        // && binds tighter than ||, so the right-hand condition applies only to the left-side
-        // check.
-        if (this.transform.position.x > optimization.transform.position.x + frescoPartHolder.margeOptimization || this.transform.position.x < optimization.transform.position.x - frescoPartHolder.margeOptimization && FrescoDataStorageComponent.frescoPartPossessedByPlayer[frescoPartIndex] && FrescoDataStorageComponent.frescoPartHasPlayedAnim[frescoPartIndex])
+        // Culled outside the margin on either side, once the part is owned and its intro played.
+        if ((this.transform.position.x > optimization.transform.position.x + frescoPartHolder.margeOptimization || this.transform.position.x < optimization.transform.position.x - frescoPartHolder.margeOptimization) && FrescoDataStorageComponent.frescoPartPossessedByPlayer[frescoPartIndex] && FrescoDataStorageComponent.frescoPartHasPlayedAnim[frescoPartIndex])
         {
             particles.SetActive(false);
             mesh.enabled = false;

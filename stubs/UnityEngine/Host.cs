@@ -197,8 +197,13 @@ namespace UnityEngine
             clipEvents.RemoveAll(e => e.animator == animator);
             foreach ((string method, float delay) in events)
             {
-                clipEvents.Add(new ClipEvent { animator = animator, method = method, at = time + delay });
+                clipEvents.Add(new ClipEvent { animator = animator, method = method, at = Clock(animator) + delay });
             }
+        }
+
+        static double Clock(Animator animator)
+        {
+            return animator.updateMode == AnimatorUpdateMode.UnscaledTime ? realTime : time;
         }
 
         static void FireClipEvents()
@@ -210,7 +215,7 @@ namespace UnityEngine
             }
             foreach (ClipEvent e in clipEvents.ToArray())
             {
-                if (e.at > time + 1e-6 || !clipEvents.Contains(e)) continue;
+                if (e.at > Clock(e.animator) + 1e-6 || !clipEvents.Contains(e)) continue;
                 clipEvents.Remove(e);
                 if (e.animator.enabled && e.animator.gameObject.activeInHierarchy) SendMessage(e.animator.gameObject, e.method);
             }

@@ -8,6 +8,8 @@ namespace UnityEngine
 {
     public class RuntimeAnimatorController : Object { }
 
+    public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+
     /// <summary>
     /// Parameters are plain values. The host attaches to a trigger the events its clip fires
     /// (AddClipEvent); setting that trigger starts the clip, whose events are then sent by name to
@@ -24,6 +26,8 @@ namespace UnityEngine
         public readonly List<string> triggersSet = new List<string>();
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        /// <summary>UnscaledTime times the clip events in real time, so they fire while timeScale is 0.</summary>
+        public AnimatorUpdateMode updateMode { get; set; }
 
         public void AddClipEvent(string trigger, string method, float delay)
         {
