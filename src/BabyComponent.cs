@@ -74,9 +74,9 @@ public class BabyComponent : MonoBehaviour {
                     audioSource.PlayOneShot(bebeNeutral2, 0.2f);
                 }
             }
-            // Each play starts a new wait, and a wait already running still sets actif when it
-            // ends.
+            // Each play starts a new wait in place of the one running.
             actif = false;
+            StopAllCoroutines();
             StartCoroutine(attendreAvantDeJouerUnSon());
         }
     }

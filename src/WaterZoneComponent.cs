@@ -69,7 +69,8 @@ public class WaterZoneComponent : MonoBehaviour {
 
     private void OnTriggerExit2D(Collider2D coll)
     {
-        if (coll.gameObject.GetComponent<PlayerComponent>() != null)
+        // Turning solid also ends the trigger contact: only leaving passable water gives the attack back.
+        if (coll.gameObject.GetComponent<PlayerComponent>() != null && waterZone.isTrigger)
         {
             coll.gameObject.GetComponent<PlayerComponent>().CanAttack = true;
         }
