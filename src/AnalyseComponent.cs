@@ -314,7 +314,7 @@ public class AnalyseComponent : MonoBehaviour
                 {
                     LethalPreset();
                 }
-                if (target.GetComponent<EnemyBehaviourComponent>().HasPassedLethalityThreshold)
+                if (target.GetComponent<EnemyBehaviourComponent>().HasPassedPressureThreshold)
                 {
                     VulnerablePreset();
                 }
@@ -377,6 +377,11 @@ public class AnalyseComponent : MonoBehaviour
 
     public void LethalPreset()
     {
+        // Stops the text still being typed in the label, as the in-fight switch does.
+        if (descriptionTextAppear != null)
+        {
+            StopCoroutine(descriptionTextAppear);
+        }
 		descriptionTextAppear = StartCoroutine(TextAppear("lethal", descriptionText));
         SetHUDColor(lethalColor);
 		lethalSound.Play();
@@ -387,6 +392,10 @@ public class AnalyseComponent : MonoBehaviour
 
     public void VulnerablePreset()
     {
+        if (titleTextAppear != null)
+        {
+            StopCoroutine(titleTextAppear);
+        }
 		titleTextAppear = StartCoroutine(TextAppear("vulnerable", titleText));
 		vulnerableSound.Play();
         SetHUDColor(usedColor);
@@ -411,14 +420,14 @@ public class AnalyseComponent : MonoBehaviour
 
         // Path from the head to the middle of the target frame. The two inner points sit at one
         // third and two thirds of the horizontal distance, first at head height and then at the
-        // target's height. The sign of middle.normalized.x sets the direction.
+        // target's height, on the target's side of the head.
         middle = Vector3.Lerp(target.analyseSpot.position, target.bottomAnalyseSpot.position, 0.5f);
 
         path = new Vector3[4]
         {
             playerHead.position,
-            new Vector3(playerHead.position.x + (xAxesDistToTarget / 3)*(middle.normalized.x), playerHead.position.y , 0),
-            new Vector3(playerHead.position.x + (xAxesDistToTarget / 3 *2) * (middle.normalized.x), middle.y, 0),
+            new Vector3(playerHead.position.x + (xAxesDistToTarget / 3)*(middle.x < playerHead.position.x ? -1 : 1), playerHead.position.y , 0),
+            new Vector3(playerHead.position.x + (xAxesDistToTarget / 3 *2) * (middle.x < playerHead.position.x ? -1 : 1), middle.y, 0),
             middle
         };
     }

@@ -19,7 +19,7 @@ public class Detectable : MonoBehaviour {
     public enum detectableType { Animal, Enemy, People, AlterEgo, Wonder, Trigger, AlterEgoClone, Collectible }
 
     void Start() {
-
+        HeritedStart();
     }
 
     protected void HeritedStart() {
@@ -31,7 +31,7 @@ public class Detectable : MonoBehaviour {
     }
 
     void Update() {
-        SetBouncePoints();
+        HeritedUpdate();
     }
 
     public bool Detected {
