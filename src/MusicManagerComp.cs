@@ -28,6 +28,7 @@ public class MusicManagerComp : MonoBehaviour
 
     private Coroutine[] fadeStops = new Coroutine[3];
     private Coroutine[] fadePlay = new Coroutine[3];
+    private Coroutine fadeStopAmbient;
 
     // Start is called before the first frame update
     void Start()
@@ -90,6 +91,12 @@ public class MusicManagerComp : MonoBehaviour
 
 	public void PlayFrescoAmbient()
 	{
+		// Cancels the ambient's fade-out still running from StopFrescoAmbient, which would
+		// otherwise lower it again and stop it.
+		if (fadeStopAmbient != null)
+		{
+			StopCoroutine(fadeStopAmbient);
+		}
 		frescoAmbient.volume = originalFrescoVol;
 		frescoAmbient.Play();
 		// Cancels any fade-in still running from StopFrescoAmbient; otherwise it would keep
@@ -110,7 +117,7 @@ public class MusicManagerComp : MonoBehaviour
 
 	public void StopFrescoAmbient()
 	{
-		StartCoroutine(FadeStopMusic(frescoAmbient, 0.05f, true));
+		fadeStopAmbient = StartCoroutine(FadeStopMusic(frescoAmbient, 0.05f, true));
         // Stops the fade-outs first so they cannot fight the fade-ins started just below.
         for (int i = 0; i < fadeStops.Length; i++)
         {
