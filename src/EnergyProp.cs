@@ -14,4 +14,9 @@ public abstract class EnergyProp : MonoBehaviour
     private void OnEnable() {
         trigger.RegisterProp(this);
     }
+
+    // Unregisters while disabled, as GameEventListener does, so a disabled prop is not triggered.
+    private void OnDisable() {
+        trigger.UnRegisterProp(this);
+    }
 }
