@@ -58,15 +58,16 @@ public class AlterEgoDDCloneComp : Detectable
     }
 
     /// <summary>
-    /// Deactivation waits 0.5 s for the effect. It is only scheduled while the object is active.
+    /// Deactivation waits 0.5 s for the effect. It is only scheduled while the object is active,
+    /// and only then is the clone disabled, as Delay alone clears the flag.
     /// </summary>
     public void TriggerDisappear()
     {
         disappearSound.Play();
         disapearFX.Disappear();
-        this.disabled = true;
         if (this.gameObject.activeSelf)
         {
+            this.disabled = true;
             StartCoroutine(Delay());
         }
     }

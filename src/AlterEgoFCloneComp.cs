@@ -87,6 +87,9 @@ public class AlterEgoFCloneComp : Detectable
         disappearSound.Play();
         this.disabled = true;
         yield return new WaitForSeconds(1.5f);
+        // The flags are cleared as for an inactive clone, so a reused clone can be scanned again.
+        this.Detected = false;
+        this.disabled = false;
         this.gameObject.SetActive(false);
     }
 }

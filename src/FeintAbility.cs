@@ -88,9 +88,9 @@ public class FeintAbility : AlterEgoAbility
         int instantiations = entities;
         bool alteregoSpawned = false;
 
-        // This is integer division. With 8 entities, 360 / 7 truncates to 51, so the points sit at
-        // 0, 51 … 306 degrees.
-        float ratio = 360 / (entities - 1);
+        // Float division spreads the points evenly: with 8 entities, 7 points about 51.4 degrees
+        // apart.
+        float ratio = 360f / (entities - 1);
         for (int i = 0; i < entities - 1; i++)
         {
             Vector3 pos;
