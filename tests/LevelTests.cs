@@ -23,6 +23,7 @@ public class LevelTests
     {
         var t = Make<T>("T", null, x);
         Add<BoxCollider2D>(t).isTrigger = true;
+        if (t is Detectable d) Spots(d, d.type);
         return t;
     }
 
@@ -226,6 +227,7 @@ public class LevelTests
     {
         var o = Trig<ObtainCloneUpgrade>(3);
         var u = Make<UpgradeAnalysisComponent>("P0");
+        Spots(u, u.type);
         (o.upgradeAnalysis00, o.upgradeAnalysis01) = (u.gameObject, Make("P1"));
         u.gameObject.SetActive(false);
         o.upgradeAnalysis01.SetActive(false);
