@@ -289,7 +289,10 @@ public class BossFightScene
         anim.AddClipEvent("DD", "TriggerOneDoubleDash", 0.8f);
         anim.AddClipEvent("DD", "TriggerOneDoubleDash", 1.1f);
         anim.AddClipEvent("DDDash", "TriggerDashActionEnd", 0.35f);
+        anim.AddClipEvent("DDDash", "StopDDAbility", 0.35f);
         anim.AddClipEvent("F", "TriggerFormCircle", 0.6f);
+        // The ring's clip holds until the feint's exit and dash take over.
+        anim.AddClipEvent("FCircleFormed", "Empty", 3f);
         anim.AddClipEvent("Blast", "ShootBlasts", 0.5f);
         anim.AddClipEvent("Blast", "TriggerBlastSound", 0.5f);
         anim.AddClipEvent("Blast", "TriggerClassicActionEnd", 0.8f);
