@@ -45,6 +45,8 @@ public class FadeInScript : MonoBehaviour {
 
     public void DisparitionInstant()
     {
+        // The stepped value goes to 0 too, or the next fixed step would bring the alpha back.
+        spriteColor = 0;
         sprite.GetComponent<CanvasRenderer>().SetAlpha(0);
     }
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 [CreateAssetMenu(menuName = "Audio Scriptables/Sound Package", order = 1)]
 public class SoundPackage : ScriptableObject
 {
+    [System.Serializable]
     class SerializedVariationDictionary
     {
         public SoundAssetType SoundAssetType;

@@ -29,7 +29,7 @@ namespace UnityEngine
                     Type ft = f.FieldType;
                     if (ft == typeof(string)) f.SetValue(target, "");
                     else if (ft.IsArray && IsSerializable(ft.GetElementType())) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
-                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && IsSerializable(ft.GetGenericArguments()[0])) f.SetValue(target, Activator.CreateInstance(ft));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { if (IsSerializable(ft.GetGenericArguments()[0])) f.SetValue(target, Activator.CreateInstance(ft)); }
                     else if (ft.IsClass && !typeof(Object).IsAssignableFrom(ft) && ft.IsSerializable && ft.GetConstructor(Type.EmptyTypes) != null) f.SetValue(target, Activator.CreateInstance(ft));
                 }
             }
