@@ -155,6 +155,7 @@ public class AlterEgoBehaviour : Attackable
     #region Start & Update
     void Start()
     {
+        HeritedStart();
         anim.runtimeAnimatorController = feedbacks.animator;
         attackingSound.clip = feedbacks.attackClip;
         dashSound.clip = feedbacks.dashClip;
@@ -174,6 +175,7 @@ public class AlterEgoBehaviour : Attackable
 
     void Update()
     {
+        HeritedUpdate();
         if (isDummy)
         {
             return;
@@ -857,8 +859,7 @@ public class AlterEgoBehaviour : Attackable
     }
 
     /// <summary>
-    /// The isReseting check overrides the usingAbility result, so only the reset state decides
-    /// whether the action lock stays on.
+    /// The action lock stays on while an ability runs or while resetting.
     /// </summary>
     public void ClassicActionEnd()
     {
@@ -871,11 +872,7 @@ public class AlterEgoBehaviour : Attackable
             inAction = true;
         }
 
-        if (!isReseting)
-        {
-            inAction = false;
-        }
-        else
+        if (isReseting)
         {
             inAction = true;
         }
@@ -1052,7 +1049,7 @@ public class AlterEgoBehaviour : Attackable
             {
                 StopAllCoroutines();
                 StopAllAbilities();
-                body.velocity = Vector2.zero;
+                MoveDir = Vector2.zero;
                 // Setting inAction keeps Update from choosing a new action, so the defeated enemy
                 // stays idle until it is reset.
                 inAction = true;
@@ -1229,9 +1226,8 @@ public class AlterEgoBehaviour : Attackable
         {
             if (lastBehaviour != null)
             {
-                // Strictly greater than, while Attacked defeats the enemy at pressure equal to the
-                // threshold.
-                return pressure > lastBehaviour.vulnerabilityThreshold;
+                // From the threshold on, where Attacked defeats the enemy.
+                return pressure >= lastBehaviour.vulnerabilityThreshold;
             }
             else
             {
@@ -1303,9 +1299,8 @@ public class AlterEgoBehaviour : Attackable
 
     IEnumerator GoAway()
     {
-        // Moves away from the attack hitbox's side. Update overwrites body.velocity each frame
-        // with MoveDir, which Disengage has zeroed.
-        body.velocity = (transform.position - attaque.transform.position).normalized * lastBehaviour.walkSpeed * Time.fixedDeltaTime;
+        // Moves away from the attack hitbox's side through MoveDir, which Update applies.
+        MoveDir = (transform.position - attaque.transform.position).normalized * lastBehaviour.walkSpeed * Time.fixedDeltaTime;
         yield return new WaitForSeconds(4);
         StopAllAbilities();
         isReseting = false;
@@ -1318,7 +1313,7 @@ public class AlterEgoBehaviour : Attackable
         waveAbility.used = false;
         anger = 0;
         pressure = 0;
-        body.velocity = Vector2.zero;
+        MoveDir = Vector2.zero;
 
     }
     #endregion
