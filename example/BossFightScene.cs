@@ -95,6 +95,11 @@ public class BossFightScene
         player.attaqueHitBox.AddComponent<PlayerAttaqueHitBoxComp>();
         player.attaqueHitBox.AddComponent<BoxCollider2D>().isTrigger = true;
         player.attaqueHitBox.SetActive(false);
+        player.slash = Make<SlashFX_comp>("Slash");
+        player.slash.atkHitBoxComp = player.attaqueHitBox.GetComponent<PlayerAttaqueHitBoxComp>();
+        player.slash.attachedPlayer = player;
+        player.slash.anim = player.slash.gameObject.AddComponent<Animator>();
+        player.slash.sprite = player.slash.gameObject.AddComponent<SpriteRenderer>();
         return player;
     }
 

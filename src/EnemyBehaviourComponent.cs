@@ -500,7 +500,8 @@ public class EnemyBehaviourComponent : Attackable
 
     public bool HasPassedPressureThreshold
     {
-        get { return lastBehaviour != null && pressure > lastBehaviour.vulnerabilityThreshold; }
+        // At the threshold, as Attacked defeats the enemy there.
+        get { return lastBehaviour != null && pressure >= lastBehaviour.vulnerabilityThreshold; }
     }
 
     public bool HasPassedLethalityThreshold

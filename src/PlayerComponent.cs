@@ -16,6 +16,7 @@ public class PlayerComponent : MonoBehaviour
     public GameObject ombreChara;
     public GameObject tempete;
     public GameObject attaqueHitBox;
+    public SlashFX_comp slash;
     public SimulatedForceComponent addedForce;
     public SpriteRenderer sprite;
     public Animator anim;
@@ -100,6 +101,7 @@ public class PlayerComponent : MonoBehaviour
         if (ControlsActive && canAttack)
         {
             attaqueHitBox.SetActive(true);
+            slash.Appear(attaqueHitBox.transform.position);
             StartCoroutine(AttackDelay());
         }
     }
@@ -108,6 +110,7 @@ public class PlayerComponent : MonoBehaviour
     {
         yield return new WaitForSeconds(attackTime);
         attaqueHitBox.SetActive(false);
+        slash.Disappear();
     }
 
     /// <summary>

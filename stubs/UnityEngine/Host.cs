@@ -272,17 +272,21 @@ namespace UnityEngine
         static void Contact(Component a, Component b, bool trigger, string phase)
         {
             string message = (trigger ? "OnTrigger" : "OnCollision") + phase + (a is Collider2D ? "2D" : "");
-            Deliver(a, b, message, trigger);
-            Deliver(b, a, message, trigger);
+            // The contact was found in the step: each side hears of it, even if the other side's
+            // answer deactivates it.
+            List<(GameObject, object)> deliveries = new List<(GameObject, object)>();
+            Recipients(a, b, trigger, deliveries);
+            Recipients(b, a, trigger, deliveries);
+            foreach ((GameObject target, object argument) in deliveries) SendMessage(target, message, argument);
         }
 
-        /// <summary>To the collider's object, and to its rigidbody's object when that is another one.</summary>
-        static void Deliver(Component self, Component other, string message, bool trigger)
+        /// <summary>The collider's object, and its rigidbody's object when that is another one.</summary>
+        static void Recipients(Component self, Component other, bool trigger, List<(GameObject, object)> deliveries)
         {
             object argument = trigger ? (object)other : new Collision2D(other);
-            if (self.gameObject.activeInHierarchy) SendMessage(self.gameObject, message, argument);
+            if (self.gameObject.activeInHierarchy) deliveries.Add((self.gameObject, argument));
             Rigidbody2D body = self is Collider2D ? self.gameObject.GetComponentInParent<Rigidbody2D>() : null;
-            if (body != null && body.gameObject != self.gameObject && body.gameObject.activeInHierarchy) SendMessage(body.gameObject, message, argument);
+            if (body != null && body.gameObject != self.gameObject && body.gameObject.activeInHierarchy) deliveries.Add((body.gameObject, argument));
         }
         #endregion
     }
