@@ -6,7 +6,7 @@ using UnityEngine;
 /// The start: does the engine's part for the boss fight. It builds the scene, then runs frames of
 /// 20 ms: P walks into the boss's reach and strikes at intervals, and each decision of the boss and
 /// each event raised is printed, until the boss is defeated or two minutes pass.
-/// Usage: dotnet run --project example [seed]
+/// Usage: dotnet run --project example [-- seed]
 /// </summary>
 public static class Program
 {
