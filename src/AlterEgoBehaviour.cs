@@ -998,6 +998,11 @@ public class AlterEgoBehaviour : Attackable
 
     public override void Attacked()
     {
+        // The defeated enemy is not struck.
+        if (dead)
+        {
+            return;
+        }
         // A hit during a block stuns the player and the enemy takes no stress.
         if (blocking)
         {
@@ -1299,9 +1304,13 @@ public class AlterEgoBehaviour : Attackable
 
     IEnumerator GoAway()
     {
-        // Moves away from the attack hitbox's side through MoveDir, which Update applies.
-        MoveDir = (transform.position - attaque.transform.position).normalized * lastBehaviour.walkSpeed * Time.fixedDeltaTime;
-        yield return new WaitForSeconds(4);
+        // Moves away from the attack hitbox's side through MoveDir, which Update applies. Set each
+        // frame, so that an action end still pending from the clip that was playing can't stop it.
+        for (float t = 0; t < 4; t += Time.deltaTime)
+        {
+            MoveDir = (transform.position - attaque.transform.position).normalized * lastBehaviour.walkSpeed * Time.fixedDeltaTime;
+            yield return null;
+        }
         StopAllAbilities();
         isReseting = false;
         canDash = true;

@@ -72,6 +72,7 @@ public class EnemyBehaviourComponent : Attackable
     #region Start & Update
     void Start()
     {
+        HeritedStart();
         // Set here too so a hit landing before the first engagement can read the thresholds.
         lastBehaviour = behaviour;
         // The first decision starts from wait's base utility too, not from an all-zero field.
@@ -80,6 +81,7 @@ public class EnemyBehaviourComponent : Attackable
 
     void Update()
     {
+        HeritedUpdate();
         // While disengaged, the enemy only applies the leftover velocity and animates.
         if (Target != null)
         {
@@ -461,7 +463,6 @@ public class EnemyBehaviourComponent : Attackable
         }
         else
         {
-            body.velocity = Vector2.zero;
             // Setting inAction keeps Update from choosing a new action.
             inAction = true;
             if (currentPlayer != null)

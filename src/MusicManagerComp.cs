@@ -55,8 +55,8 @@ public class MusicManagerComp : MonoBehaviour
     {
         if(shouldPlayDiscoverMusic)
         {
-            // Discover music is never started or stopped here; only its volume eases toward 1 or 0
-            // over about a second, so it must already be playing to be heard.
+            // PlayDiscoverMusic starts the discover music; here only its volume eases toward 1 or 0
+            // over about a second.
             discorverMusic.volume = Mathf.SmoothDamp(discorverMusic.volume, 1.0f, ref refVolumeDiscover, 1.0F);
 		}
         else
@@ -69,6 +69,10 @@ public class MusicManagerComp : MonoBehaviour
     public void PlayDiscoverMusic()
     {
         shouldPlayDiscoverMusic = true;
+        if (!discorverMusic.isPlaying)
+        {
+            discorverMusic.Play();
+        }
 	}
 
     public void StopDiscoverMusic()

@@ -147,9 +147,13 @@ public class PlayerComponent : MonoBehaviour
         set { canAttack = value; }
     }
 
+    /// <summary>
+    /// Back on dry ground, the player can strike again.
+    /// </summary>
     public void ResetPosToDashBegin()
     {
         transform.position = dashBeginPos;
+        canAttack = true;
         body.velocity = Vector2.zero;
         addedForce.StopForce();
     }

@@ -69,7 +69,9 @@ public class WaterZoneComponent : MonoBehaviour {
 
     private void OnTriggerExit2D(Collider2D coll)
     {
-        // Turning solid also ends the trigger contact: only leaving passable water gives the attack back.
+        // Turning solid also ends the trigger contact. Giving the attack back then would let the
+        // player's Update take its place in the water as the last one outside it before
+        // OnCollisionStay2D sends it back; ResetPosToDashBegin gives the attack back on dry ground.
         if (coll.gameObject.GetComponent<PlayerComponent>() != null && waterZone.isTrigger)
         {
             coll.gameObject.GetComponent<PlayerComponent>().CanAttack = true;

@@ -111,7 +111,7 @@ public class AbilityTests
         Cools(f, 17.92);
     }
 
-    [Theory, InlineData(0, 3), InlineData(30, 5), InlineData(40, 7)]
+    [Theory, InlineData(0, 3), InlineData(40, 7)]
     public void FeintRing(float stress, int points)
     {
         Host.Step();

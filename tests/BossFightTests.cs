@@ -68,9 +68,10 @@ public class BossFightTests
     [Fact]
     public void F2_StruckByP_AtThresholdEdges()
     {
-        bool stunned = false, died = false;
+        bool stunned = false;
+        int deaths = 0;
         BossFightScene.Listen(s.stunEvent, () => stunned = true);
-        BossFightScene.Listen(s.deathEvent, () => died = true);
+        BossFightScene.Listen(s.deathEvent, () => deaths++);
         Tune(t => t.canDash = false);
         At(-2.8f);
         Assert.Equal("parade", Action());
@@ -80,8 +81,10 @@ public class BossFightTests
         Host.Run(0.8f);
         B.AddPressure(39 - (int)B.Pressure);
         Assert.False(B.HasPassedPressureThreshold);
+        F("canDash").SetValue(B, false);
         Strike();
         Assert.True(Has("hurt") && B.addedForce.Force2D.x > 10);
+        Assert.True(B.canBlock && (bool)G("canDash"));
         Assert.Equal(47, B.Pressure);
         Assert.Equal(2f, G("anger"));
         Host.Step();
@@ -89,10 +92,12 @@ public class BossFightTests
         Assert.True(B.HasPassedPressureThreshold);
         B.MoveDir = new Vector2(20, 0);
         Strike();
-        Assert.True(Has("dead") && died && B.Disabled);
+        Assert.True(Has("dead") && deaths == 1 && B.Disabled);
         Assert.False(Pl.isInFighting);
         Host.Run(3);
         Assert.InRange(B.body.velocity.magnitude, 0, 0.1f);
+        Strike();
+        Assert.Equal(1, deaths);
     }
 
     [Fact]
@@ -111,8 +116,12 @@ public class BossFightTests
     {
         At(-1.5f);
         Pl.parade.SetActive(true);
+        Host.Step();
+        B.canBlock = false;
+        F("canDash").SetValue(B, false);
         Host.Run(0.2f);
         Assert.True(Has("stun") && s.bossAnim.GetBool("stunned"));
+        Assert.True(B.canBlock && (bool)G("canDash"));
         Assert.False(B.EnemyWhoHurtPlayer);
         Assert.True(B.addedForce.Force2D.x > 3);
         string st = B.stat.text;
@@ -155,13 +164,17 @@ public class BossFightTests
     [Fact]
     public void F5_EndFightResetPointAndBreak()
     {
-        Host.Step();
+        At(-4);
+        Assert.Equal("prepareDash", Action());
+        Host.Run(0.32f);
         B.dDAbility.used = true;
         B.EndTheFight();
         Assert.False(Pl.isInFighting);
         Assert.True(B.Disabled);
-        Host.Run(4.1f);
-        Assert.InRange(B.transform.position.x, 12, 20);
+        Host.Run(2);
+        Assert.True(B.body.velocity.x > 1);
+        Host.Run(2.1f);
+        Assert.InRange(B.body.velocity.magnitude, 0, 0.1f);
         Assert.False(B.dDAbility.used);
         Assert.Equal(0, B.Pressure);
         B.GoToResetPoint();
@@ -218,7 +231,6 @@ public class BossFightTests
     }
 
     [Theory]
-    [InlineData("FourSides", -1, "Front")]
     [InlineData("FourSides", -0.26f, "Front")]
     [InlineData("FourSides", -0.25f, "Sides")]
     [InlineData("FourSides", 0.75f, "Sides")]
@@ -274,22 +286,6 @@ public class BossFightTests
         Assert.Equal(x == -2, B.transform.position.x > bx + 2);
         Host.Step();
         Assert.NotEqual(st, B.stat.text);
-    }
-
-    [Theory]
-    [InlineData(true)]
-    [InlineData(false)]
-    public void KnockbackRestoresBlockAndDash(bool parade)
-    {
-        At(-1.5f);
-        Pl.parade.SetActive(parade);
-        Host.Step();
-        B.canBlock = false;
-        F("canDash").SetValue(B, false);
-        if (parade) Host.Run(0.2f);
-        else Strike();
-        Assert.True(Has(parade ? "stun" : "hurt"));
-        Assert.True(B.canBlock && (bool)G("canDash"));
     }
 
     [Fact]

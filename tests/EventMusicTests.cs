@@ -68,10 +68,10 @@ public class EventMusicTests
         Listen(w.enterDiscoverEvent, s.music.PlayDiscoverMusic);
         Listen(w.exitDiscoverEvent, s.music.StopDiscoverMusic);
         Host.Run(3);
-        Assert.True(s.music.discorverMusic.volume < 0.05f);
+        Assert.True(s.music.discorverMusic.volume < 0.05f && !s.music.discorverMusic.isPlaying);
         s.player.transform.position = w.transform.position;
         Host.Run(4);
-        Assert.True(s.music.discorverMusic.volume > 0.95f);
+        Assert.True(s.music.discorverMusic.volume > 0.95f && s.music.discorverMusic.isPlaying);
         s.player.transform.position = new Vector3(-320, 0, 0);
         Host.Run(4);
         Assert.True(s.music.discorverMusic.volume < 0.05f);

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Playables;
 using UnityEngine.PostProcessing;
@@ -11,8 +12,6 @@ public class LevelTests
     int n;
 
     public LevelTests() { Host.Reset(); Host.logToConsole = false; p = MakePlayer(); }
-
-    class Prop : EnergyProp { public int n; public override void TriggerEnergy() { n++; } }
 
     static T Add<T>(Component c) where T : Component => c.gameObject.AddComponent<T>();
     static Animator A() => Make<Animator>("A");
@@ -78,12 +77,13 @@ public class LevelTests
     {
         var t = Trig<EnergyTriggerComponent>(3);
         t.attackSound = Add<AudioSource>(t);
-        Prop a = Make<Prop>("A"), b = Make<Prop>("B");
-        a.trigger = b.trigger = t;
+        var props = new[] { Make<EnergyPropComponent>("A"), Make<EnergyPropComponent>("B"), Make<EnergyPropComponent>("C") };
+        foreach (var e in props) (e.trigger, e.anim) = (t, Add<Animator>(e));
         Host.Step();
-        b.enabled = false;
+        props[2].enabled = false;
         Strike(t);
-        Assert.True(t.attackSound.isPlaying && a.n == 1 && b.n == 0);
+        Assert.True(t.attackSound.isPlaying);
+        Assert.Equal(new[] { 1, 1, 0 }, props.Select(e => e.anim.triggersSet.Count(x => x == "activated")));
     }
 
     TeleporteurComponent Teleporter()

@@ -117,7 +117,9 @@ public class ScanTests
     {
         Scene();
         var e = Enemy(1, 30, 1000);
-        Host.Run(2);
+        float max = 0;
+        for (int f = 0; f < 100; f++, max = Math.Max(max, e.analyseSpot.localPosition.y)) Host.Step();
+        Assert.True(max > 3.4f);
         Assert.Equal("Title|Description|BPM : 50|35|False|False", Shown());
         Assert.Same(a.topIcons[4], a.topSprite.sprite);
         Assert.True(a.stressIndicator.CurvePos.y > 0);

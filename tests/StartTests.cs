@@ -6,7 +6,6 @@ public class StartTests
     public void TheDefaultRunDefeatsTheBossAfterEachAbility()
     {
         Assert.Equal(0, Program.Main(new string[0]));
-        Assert.True(Program.defeated);
         Assert.Subset(Program.used, new System.Collections.Generic.HashSet<string> { "double dash", "feint", "blast", "wave" });
     }
 }

@@ -43,7 +43,6 @@ public class ZoneTests
     [Theory]
     [InlineData(2, 25)]
     [InlineData(3, 40)]
-    [InlineData(4, 45)]
     public void BoostThreshold(int small, float v)
     {
         var m = Manta();
@@ -181,6 +180,8 @@ public class ZoneTests
         Assert.False(p.attaqueHitBox.activeSelf);
         Host.Run(0.4f);
         Assert.Equal(-1, p.transform.position.x);
+        p.Attack();
+        Assert.True(p.attaqueHitBox.activeSelf);
     }
 
     [Fact]

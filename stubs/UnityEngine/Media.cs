@@ -20,7 +20,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        readonly HashSet<string> pending = new HashSet<string>();
         readonly Dictionary<string, List<(string, float)>> clips = new Dictionary<string, List<(string, float)>>();
         /// <summary>Every trigger set, in order, for the host to read.</summary>
         public readonly List<string> triggersSet = new List<string>();
@@ -37,7 +36,6 @@ namespace UnityEngine
 
         public void SetTrigger(string name)
         {
-            pending.Add(name);
             triggersSet.Add(name);
             List<(string, float)> events;
             if (clips.TryGetValue(name, out events)) Host.StartClip(this, events);
@@ -46,7 +44,7 @@ namespace UnityEngine
         internal bool HasDefaultClip { get { return clips.ContainsKey(""); } }
         internal void StartDefaultClip() { Host.StartClip(this, clips[""]); }
 
-        public void ResetTrigger(string name) { pending.Remove(name); }
+        public void ResetTrigger(string name) { }
         public void SetFloat(string name, float value) { floats[name] = value; }
         public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
         public void SetBool(string name, bool value) { bools[name] = value; }
@@ -132,10 +130,7 @@ namespace UnityEngine
 
     public class Texture2D : Object
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-
-        public int width { get; private set; }
-        public int height { get; private set; }
+        public Texture2D(int width, int height) { }
     }
 
     public class Sprite : Object

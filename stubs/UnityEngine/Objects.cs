@@ -77,10 +77,7 @@ namespace UnityEngine
         {
             foreach (RequireComponent r in type.GetCustomAttributes<RequireComponent>(true))
             {
-                foreach (Type needed in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                {
-                    if (needed != null && !needed.IsAbstract && GetComponent(needed) == null) AddComponent(needed);
-                }
+                if (!r.m_Type0.IsAbstract && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             }
             Component c = (Component)Activator.CreateInstance(type, true);
             Deserialize(c);
