@@ -127,6 +127,7 @@ public class AlterEgoBehaviour : Attackable
     public float scaleOnOne;
     bool inAction;
     bool isReseting;
+    Coroutine eliptDirection;
     [HideInInspector]
     public bool usingAbility;
 
@@ -689,9 +690,9 @@ public class AlterEgoBehaviour : Attackable
         attacking = true;
         MoveDir = Vector2.zero;
 
-        // Within 2 units the enemy strikes in place. Between 2 and 2.5 it needs a ready dash, or
-        // no animation trigger fires.
-        if (distToPlayer <= 2f)
+        // Within 2 units, or with no dash ready, the enemy strikes in place; otherwise it dashes
+        // in. Either clip ends the action.
+        if (distToPlayer <= 2f || !canDash)
         {
             anim.SetTrigger("attack");
         }
@@ -908,8 +909,13 @@ public class AlterEgoBehaviour : Attackable
             Target = currentPlayer.playerActionsObject.pivotTransform;
 
             // Starts an endless coroutine that flips the circling side every 1–4 seconds (int
-            // Random.Range excludes 5). Any StopAllCoroutines call ends it.
-            StartCoroutine(ChangeEliptDirection());
+            // Random.Range excludes 5). Any StopAllCoroutines call ends it, and so does a new
+            // engagement, which starts its own.
+            if (eliptDirection != null)
+            {
+                StopCoroutine(eliptDirection);
+            }
+            eliptDirection = StartCoroutine(ChangeEliptDirection());
 
         }
     }
@@ -934,7 +940,7 @@ public class AlterEgoBehaviour : Attackable
     {
         yield return new WaitForSeconds(Random.Range(1, 5));
         eliptRight = !eliptRight;
-        StartCoroutine(ChangeEliptDirection());
+        eliptDirection = StartCoroutine(ChangeEliptDirection());
     }
 
     #endregion
@@ -949,6 +955,8 @@ public class AlterEgoBehaviour : Attackable
         stunned = true;
         anim.SetTrigger("stun");
         canBlock = false;
+        // A reset cut short by the stun is over, as when the enemy is hurt.
+        isReseting = false;
         moveDir = Vector2.zero;
 
         // Knockback pushes directly away from the target through addedForce. moveDir is zeroed so
@@ -965,6 +973,7 @@ public class AlterEgoBehaviour : Attackable
         attaque.SetActive(false);
         stunned = true;
         canBlock = false;
+        isReseting = false;
         ResetUtilities();
         moveDir = Vector2.zero;
 

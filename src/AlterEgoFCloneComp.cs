@@ -42,6 +42,11 @@ public class AlterEgoFCloneComp : Detectable
     /// </summary>
     private void RotateToTarget()
     {
+        // A clone spawned after the boss lost its target has none to face.
+        if (target == null)
+        {
+            return;
+        }
         Vector3 diff = Target.position - pivot.transform.position;
         float rotationZ = Mathf.Atan2(diff.y, diff.x) * Mathf.Rad2Deg;
         pivot.transform.rotation = Quaternion.Euler(0, 0, rotationZ);

@@ -192,6 +192,7 @@ public class AnalyseComponent : MonoBehaviour
                     {
 						descriptionText.text = "lethal";
                         SetHUDColor(lethalColor);
+						usedColor = lethalColor;
 					}
 					if (target.GetComponent<AlterEgoBehaviour>().HasPassedPressureThreshold && !target.GetComponent<AlterEgoBehaviour>().TriggeredVulnerable)
 					{
@@ -462,17 +463,15 @@ public class AnalyseComponent : MonoBehaviour
 
         yield return new WaitForSeconds(timeBeforeDialogDisappear);
         //le texte translation Disappear
-        int rememberDeleteIndex = 0;
         // Erases one trailing character per step until the label is empty.
         while (holder.text.Length > 0)
         {
             string deleter = string.Empty;
-            for (int i = 0; i < holder.text.Length - rememberDeleteIndex; i++)
+            for (int i = 0; i < holder.text.Length - 1; i++)
             {
                 deleter += holder.text[i];
             }
             holder.text = deleter;
-            rememberDeleteIndex++;
             yield return new WaitForSeconds(timeBetweenLetters);
         }
         translationText.text = string.Empty;

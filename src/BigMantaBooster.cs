@@ -12,8 +12,9 @@ public class BigMantaBooster : MonoBehaviour
     {
 
            
-        // Only a collider with MantaComponent counts, and it must also carry BoostCount.
-        if (coll.GetComponent<MantaComponent>() != null)
+        // Only a collider with MantaComponent counts, and it must also carry BoostCount. Used, the
+        // booster waits 5 s before it boosts again.
+        if (coll.GetComponent<MantaComponent>() != null && !used)
         {
             // With at least neededBooster boosts counted (3 by default), LaunchBoost gets true,
             // otherwise false. The sound plays in both cases.

@@ -244,9 +244,9 @@ public class EnemyBehaviourComponent : Attackable
         attacking = true;
         moveDir = Vector2.zero;
 
-        // Within 2 units the enemy strikes in place. Between 2 and 2.5 it needs a ready dash, or
-        // no animation trigger fires.
-        if (distToPlayer <= 2f)
+        // Within 2 units, or with no dash ready, the enemy strikes in place; otherwise it dashes
+        // in. Either clip ends the action.
+        if (distToPlayer <= 2f || !canDash)
         {
             anim.SetTrigger("attack");
         }

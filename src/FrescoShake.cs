@@ -31,8 +31,12 @@ public class FrescoShake : MonoBehaviour
     public void Shake()
     {
         // Each shake is centred on the position at call time, and the start values are captured
-        // again.
-        initialPos = transform.position;
+        // again. A shake still running is stopped and keeps its centre.
+        StopAllCoroutines();
+        if (firstCoroutineCall)
+        {
+            initialPos = transform.position;
+        }
         firstCoroutineCall = true;
 
         StartCoroutine(ShakeFresco(durationTest, amountTest));
@@ -68,6 +72,9 @@ public class FrescoShake : MonoBehaviour
         {
             amount = 0;
             duration = 0;
+            // Back on its centre, ready for the next shake.
+            transform.position = new Vector3(initialPos.x, initialPos.y, initialZ);
+            firstCoroutineCall = true;
         }
     }
 }

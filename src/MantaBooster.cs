@@ -21,11 +21,11 @@ public class MantaBooster : MonoBehaviour
 
     /// <summary>
     /// Each manta entry adds one to its BoostCount before boosting, so three entries reach
-    /// BigMantaBooster's default of 3.
+    /// BigMantaBooster's default of 3. Used, the booster waits 5 s before it boosts again.
     /// </summary>
     void OnTriggerEnter2D(Collider2D coll)
     {
-        if (coll.GetComponent<MantaComponent>() != null )
+        if (coll.GetComponent<MantaComponent>() != null && !used)
         {
             sound.Play();
             manta = coll.GetComponent<MantaComponent>();

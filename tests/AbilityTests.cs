@@ -111,6 +111,15 @@ public class AbilityTests
         Cools(f, 17.92);
     }
 
+    [Fact]
+    public void FeintRingAfterTheFightEnds()
+    {
+        Fight(-3, 2);
+        b.EndTheFight();
+        Host.Run(1.5f);
+        Assert.Contains(s.clonePool.clones, On);
+    }
+
     [Theory, InlineData(0, 3), InlineData(40, 7)]
     public void FeintRing(float stress, int points)
     {

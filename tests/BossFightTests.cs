@@ -119,7 +119,9 @@ public class BossFightTests
         Host.Step();
         B.canBlock = false;
         F("canDash").SetValue(B, false);
-        Host.Run(0.2f);
+        Host.Run(0.12f);
+        B.LaunchResetFight();
+        Host.Run(0.08f);
         Assert.True(Has("stun") && s.bossAnim.GetBool("stunned"));
         Assert.True(B.canBlock && (bool)G("canDash"));
         Assert.False(B.EnemyWhoHurtPlayer);
@@ -128,6 +130,7 @@ public class BossFightTests
         Host.Run(1.1f);
         Assert.False(s.bossAnim.GetBool("stunned"));
         Assert.NotEqual(st, B.stat.text);
+        Assert.True(Decide() && Decide());
     }
 
     [Fact]
@@ -217,6 +220,15 @@ public class BossFightTests
         At(x);
         B.ResetUtilities();
         Assert.Equal(act, Action());
+    }
+
+    [Fact]
+    public void StrikesInPlaceWithDashCooling()
+    {
+        At(-2.3f);
+        F("canDash").SetValue(B, false);
+        Assert.Equal("attack", Action());
+        Assert.True(Decide(1));
     }
 
     [Fact]

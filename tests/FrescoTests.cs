@@ -160,6 +160,6 @@ public class FrescoTests
         for (int k = 0; k < 60; k++) { at[k] = fc.fresco.transform.position; Host.Step(); }
         True(at[0].x != 0);
         for (int k = 0; k < 50; k++) True(at[k].magnitude < (50 - k) * .1415f);
-        All(at.Skip(49), v => Equal(at[49], v));
+        All(at.Skip(50), v => Equal(Vector3.zero, v));
     }
 }

@@ -116,6 +116,16 @@ public class GuardianTests
     }
 
     [Fact]
+    public void StrikesInPlaceWithDashCooling()
+    {
+        var g = Build<OldGuardianBehaviour>(-2.3f);
+        typeof(EnemyBehaviourComponent).GetField("canDash", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(g, false);
+        Host.Run(0.6f);
+        Assert.Equal(new[] { "attack" }, g.anim.triggersSet.Take(1));
+        Assert.Contains("attacking", log);
+    }
+
+    [Fact]
     public void WaitsWithin2UnitsOfResetPointElseWalksBack()
     {
         var g = Build<OldGuardianBehaviour>(-7);
