@@ -53,7 +53,7 @@ public class BossFightTests
     }
 
     [Fact]
-    public void F1_EngagesDecidesDisengages()
+    public void EngagesDecidesDisengages()
     {
         Host.Step();
         Assert.True(Pl.isInFighting);
@@ -66,7 +66,7 @@ public class BossFightTests
     }
 
     [Fact]
-    public void F2_StruckByP_AtThresholdEdges()
+    public void StruckByP_AtThresholdEdges()
     {
         bool stunned = false;
         int deaths = 0;
@@ -101,7 +101,7 @@ public class BossFightTests
     }
 
     [Fact]
-    public void F3_BossStrikesP()
+    public void BossStrikesP()
     {
         At(-1.5f);
         Host.Run(0.2f);
@@ -112,7 +112,7 @@ public class BossFightTests
     }
 
     [Fact]
-    public void F3_ParadeStunsBoss()
+    public void ParadeStunsBoss()
     {
         At(-1.5f);
         Pl.parade.SetActive(true);
@@ -134,7 +134,7 @@ public class BossFightTests
     }
 
     [Fact]
-    public void F4_ClipEventsEndActionsAndCooldowns()
+    public void ClipEventsEndActionsAndCooldowns()
     {
         At(-4);
         Assert.Equal("prepareDash", Action());
@@ -165,7 +165,7 @@ public class BossFightTests
     }
 
     [Fact]
-    public void F5_EndFightResetPointAndBreak()
+    public void EndFightResetPointAndBreak()
     {
         At(-4);
         Assert.Equal("prepareDash", Action());
@@ -192,7 +192,7 @@ public class BossFightTests
     }
 
     [Fact]
-    public void F11_ForceEasesAndMovesBoss()
+    public void ForceEasesAndMovesBoss()
     {
         At(-50);
         Host.Step();

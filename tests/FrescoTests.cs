@@ -67,7 +67,7 @@ public class FrescoTests
     }
 
     [Fact]
-    public void G1_Start()
+    public void StartState()
     {
         Init(false); Equal(Owned(1), Own);
         Done[0] = true;
@@ -76,7 +76,7 @@ public class FrescoTests
     }
 
     [Fact]
-    public void G2_PickUp()
+    public void PickUp()
     {
         Scene(); Move(10); Press("A");
         True(D.numberFrescoPartsObtained == 1 && !fc.frescoShown);
@@ -97,7 +97,7 @@ public class FrescoTests
     }
 
     [Fact]
-    public void G3_Gallery()
+    public void Gallery()
     {
         Scene(); int shown = 0, hidden = 0;
         Listen(fc.frescoShownEvent, () => shown++); Listen(fc.frescoHideEvent, () => hidden++);
@@ -123,7 +123,7 @@ public class FrescoTests
     }
 
     [Fact]
-    public void G4_Reveal()
+    public void Reveal()
     {
         Scene(); ps[0].anim.AddClipEvent("In", "Impact", .3f);
         Make<FrescoColliderOptimization>("O").gameObject.AddComponent<BoxCollider>().isTrigger = true;

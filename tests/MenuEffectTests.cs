@@ -27,7 +27,7 @@ public class MenuEffectTests
     static FadeInScript Fade() { var f = Fx<FadeInScript>(); f.vitesseDisp = 0.1f; return f; }
 
     [Fact]
-    public void M1_Scenes()
+    public void Scenes()
     {
         bool quit = false; Application.quitting += () => quit = true;
         Make<LoadScene>("L").LoadTheScene("01"); Scene("01");
@@ -40,7 +40,7 @@ public class MenuEffectTests
     }
 
     [Fact]
-    public void M2_Ending()
+    public void Ending()
     {
         var fin = Fx<FinDuJeuComponent>(); var noir = fin.fadeInNoir = Fade(); fin.FadeIn = noir.gameObject;
         Key(F6); True(fin.FadeIn.activeSelf && fin.timeline.state == PlayState.Playing);
@@ -49,7 +49,7 @@ public class MenuEffectTests
     }
 
     [Theory, InlineData(false), InlineData(true)]
-    public void M2_Intro(bool left)
+    public void Intro(bool left)
     {
         OuEstLePersoAuDebut.LePlayerEstAGauche = left;
         var o = Fx<OuEstLePersoAuDebut>(); o.fadeIn = Fade(); Run(0.1f);
@@ -61,7 +61,7 @@ public class MenuEffectTests
     }
 
     [Fact]
-    public void M3_FadeLimits()
+    public void FadeLimits()
     {
         var fade = Fade(); var blanc = Fx<FadeBlancScript>().sprite;
         Run(1); InRange(A(fade), -0.1f, 0);
@@ -71,7 +71,7 @@ public class MenuEffectTests
     }
 
     [Fact]
-    public void M4_Credits()
+    public void Credits()
     {
         var c = Fx<Credit>();
         c.ClickCredit(); Step(); True(c.anim.GetBool("isIn"));
@@ -79,7 +79,7 @@ public class MenuEffectTests
     }
 
     [Fact]
-    public void M5_Cameras()
+    public void Cameras()
     {
         var hud = Fx<HUDCameraBehaviour>(); hud.mainCam.orthographicSize = 8;
         var f = Make<Follow>("F");
@@ -110,7 +110,7 @@ public class MenuEffectTests
     }
 
     [Fact]
-    public void M6_Rig()
+    public void Rig()
     {
         var anim = Make<CharacterMotion>("C").gameObject.AddComponent<Animator>();
         var ctl = Make<Anima2D.Control>("Ctl");
@@ -124,7 +124,7 @@ public class MenuEffectTests
     }
 
     [Fact]
-    public void M7_Effects()
+    public void Effects()
     {
         var dis = DisappearFX(Make("AE"), Make<SpriteRenderer>("S"));
         var ps = dis.particlesDisappear;
@@ -153,7 +153,7 @@ public class MenuEffectTests
     }
 
     [Fact]
-    public void M7_Slash()
+    public void Slash()
     {
         var p = MakePlayer();
         var s = Fx<SlashFX_comp>();
@@ -164,7 +164,7 @@ public class MenuEffectTests
     }
 
     [Fact]
-    public void M8_Sound()
+    public void Sound()
     {
         var pack = Asset<SoundPackage>("metal");
         var list = (System.Collections.IList)typeof(SoundPackage).GetField("Assets", Own).GetValue(pack);
@@ -177,7 +177,7 @@ public class MenuEffectTests
     }
 
     [Fact]
-    public void M8_CurvePoints()
+    public void CurvePoints()
     {
         var c = Make<UnlockedBezierCurveComp>("C", null, 1, 2);
         SendMessage(c.gameObject, "Reset"); Equal(new Vector3(4, 2), c.points[2]);

@@ -59,7 +59,7 @@ public class ScanTests
     }
 
     [Fact]
-    public void S1_TargetEnteringIsFramed()
+    public void TargetEnteringIsFramed()
     {
         Scene();
         var w = T<WonderComp>(K.Wonder, 6);
@@ -73,7 +73,7 @@ public class ScanTests
     }
 
     [Fact]
-    public void S2_DisabledTargetEndsScan()
+    public void DisabledTargetEndsScan()
     {
         Scene();
         var u = T<UpgradeAnalysisComponent>(K.Trigger, 6);
