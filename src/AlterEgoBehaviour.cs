@@ -265,15 +265,15 @@ public class AlterEgoBehaviour : Attackable
         float distOldBehaviour = Vector2.Distance(transform.position, Target.position + Target.up);
         scaleOnOne = distOldBehaviour - distToPlayer;
 
-        // The enum's hash code is its ordinal, so 0 is one, 1 is two, and 2 is four. The ordinal
-        // is 2, not the number 4.
-        if (sideNumber.GetHashCode() == 0)
+        // One side keeps the front behaviour, two sides pick front or back, and four sides add the
+        // sides behaviour.
+        if (sideNumber == SideNumber.one)
         {
             lastBehaviour = frontBehaviour;
             directionFinder.SetValues(lastBehaviour.width, lastBehaviour.range, lastBehaviour.concernedColliders);
             SetAbilitiesValues(this, lastBehaviour, body);
         }
-        else if (sideNumber.GetHashCode() == 1)
+        else if (sideNumber == SideNumber.two)
         {
             lastBehaviour = TwoSides(scaleOnOne);
             directionFinder.SetValues(lastBehaviour.width, lastBehaviour.range, lastBehaviour.concernedColliders);
