@@ -1214,8 +1214,8 @@ public class AlterEgoBehaviour : Attackable
         }
         // The int overload returns 1 to 99. The break happens when the roll is below pressure, so
         // pressure 30 gives about a 29/99 chance, and pressure 100 or more always breaks.
-        float lok = UnityEngine.Random.Range(1, 100);
-        if (lok >= pressure)
+        float roll = UnityEngine.Random.Range(1, 100);
+        if (roll >= pressure)
         {
             return;
         }
