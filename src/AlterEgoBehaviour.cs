@@ -517,15 +517,15 @@ public class AlterEgoBehaviour : Attackable
         // 0 (wait) is the default.
         float max_value = 0;
 
-        float[] array = new float[9] { waitUtility, attackUtility, fleeUtility, moveTowardutility, blockUtility, dDUtility, feintUtility, blastUtility, waveUtility };
-        for (int i = 0; i < array.Length; i++)
+        float[] utilities = new float[9] { waitUtility, attackUtility, fleeUtility, moveTowardutility, blockUtility, dDUtility, feintUtility, blastUtility, waveUtility };
+        for (int i = 0; i < utilities.Length; i++)
         {
             // Using >= means a later action wins a tie. With every utility at zero, wave (index 8)
             // is chosen; waitUtility is reset to 1 so that wait usually wins over an all-zero
             // field.
-            if (array[i] >= max_value)
+            if (utilities[i] >= max_value)
             {
-                max_value = array[i];
+                max_value = utilities[i];
                 indexAction = i;
             }
         }

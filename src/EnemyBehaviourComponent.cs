@@ -173,12 +173,12 @@ public class EnemyBehaviourComponent : Attackable
         // wins a tie.
         int indexAction = 0;
         float max_value = 0;
-        float[] array = new float[5] { waitUtility, attackUtility, fleeUtility, moveTowardutility, blockUtility };
-        for (int i = 0; i < array.Length; i++)
+        float[] utilities = new float[5] { waitUtility, attackUtility, fleeUtility, moveTowardutility, blockUtility };
+        for (int i = 0; i < utilities.Length; i++)
         {
-            if (array[i] >= max_value)
+            if (utilities[i] >= max_value)
             {
-                max_value = array[i];
+                max_value = utilities[i];
                 indexAction = i;
             }
         }
