@@ -1362,9 +1362,9 @@ public class AlterEgoBehaviour : Attackable
             sprite.material.SetFloat("_Blink", 1f);
             // The delay per half-blink also scales with the blink count, so 6 blinks give 0.036 s
             // on and off each, about 0.43 s in total.
-            yield return new WaitForSeconds((0.006f) * blinks);
+            yield return new WaitForSeconds(0.006f * blinks);
             sprite.material.SetFloat("_Blink", 0f);
-            yield return new WaitForSeconds((0.006f) * blinks);
+            yield return new WaitForSeconds(0.006f * blinks);
 
         }
     }

@@ -528,9 +528,9 @@ public class EnemyBehaviourComponent : Attackable
         for (int i = 1; i <= blinks; i++)
         {
             sprite.material.SetFloat("_Blink", 1f);
-            yield return new WaitForSeconds((0.006f) * blinks);
+            yield return new WaitForSeconds(0.006f * blinks);
             sprite.material.SetFloat("_Blink", 0f);
-            yield return new WaitForSeconds((0.006f) * blinks);
+            yield return new WaitForSeconds(0.006f * blinks);
         }
     }
 
