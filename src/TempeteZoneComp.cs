@@ -60,7 +60,7 @@ public class TempeteZoneComp : MonoBehaviour
             if (tempete == null)
             {
                 // tempete is taken from the first player seen and kept from then on.
-                tempete = p.GetComponent<PlayerComponent>().tempete;
+                tempete = p.tempete;
             }
             if(tempete.activeSelf == false)
             { 
