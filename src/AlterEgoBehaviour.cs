@@ -262,8 +262,8 @@ public class AlterEgoBehaviour : Attackable
         // The offset point lies one unit along the target's up axis. The difference from the true
         // distance falls in the range -1 to 1. About -1 means the enemy sits on the target's up
         // side (front), and about +1 means the opposite side (back).
-        float distOldBehaviour = Vector2.Distance(transform.position, Target.position + Target.up);
-        scaleOnOne = distOldBehaviour - distToPlayer;
+        float distToTargetFront = Vector2.Distance(transform.position, Target.position + Target.up);
+        scaleOnOne = distToTargetFront - distToPlayer;
 
         // One side keeps the front behaviour, two sides pick front or back, and four sides add the
         // sides behaviour.

@@ -17,16 +17,16 @@ public class CharacterMotion : MonoBehaviour
         // Get the horizontal value.
         float move = Input.GetAxis("Horizontal");
         // Create a new Vector.
-        Vector3 character = transform.localEulerAngles;
+        Vector3 angles = transform.localEulerAngles;
         
         // Rotate the character 180 degrees depending on direction.
         if (move < 0)
-            character.y = 180;
+            angles.y = 180;
         else if (move > 0)
-            character.y = 0;
+            angles.y = 0;
 
         // Converted the angles Euler to Quaternions and Update angle rotation.
-        transform.localRotation = Quaternion.Euler(character);
+        transform.localRotation = Quaternion.Euler(angles);
 
         // Update the run.
         animator.SetFloat("Forward", Mathf.Abs(move));

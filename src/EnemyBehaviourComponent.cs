@@ -135,8 +135,8 @@ public class EnemyBehaviourComponent : Attackable
 
         // The offset point lies one unit along the target's up axis, so this falls between -1
         // (the enemy is on the target's front) and 1 (its back).
-        float distOldBehaviour = Vector2.Distance(transform.position, Target.position + Target.up);
-        scaleOnOne = distOldBehaviour - distToPlayer;
+        float distToTargetFront = Vector2.Distance(transform.position, Target.position + Target.up);
+        scaleOnOne = distToTargetFront - distToPlayer;
 
         lastBehaviour = behaviour;
         directionFinder.SetValues(lastBehaviour.width, lastBehaviour.range, lastBehaviour.concernedColliders);

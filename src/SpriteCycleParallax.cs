@@ -26,10 +26,10 @@ public class SpriteCycleParallax : MonoBehaviour {
             // With factor.x 0.5, a 10-unit camera move scrolls the strip 5.
             spriteCicle.position = target.position.x * factor.x;
 
-            Vector3 localTransform = this.transform.localPosition;
+            Vector3 localPosition = this.transform.localPosition;
             // Set, not added, so local y is always target y times factor.y.
-            localTransform.y = target.position.y * factor.y;
-            this.transform.localPosition = localTransform;
+            localPosition.y = target.position.y * factor.y;
+            this.transform.localPosition = localPosition;
         }
     }
 }
